@@ -351,12 +351,12 @@ namespace BoringMaze
 
 		private void ToolBarButton()
 		{
-			ToggleButton toggle = Libs.FindChild<ToggleButton>(topBar, "OverflowBtn");
+			ToggleButton toggle = Libs.FindChild<ToggleButton>(topBar, "OverflowButton");
 			// The toolbar overflow button is shown only when it is enabled, that is, when items
 			// actually overflow.
 			toggle.Visibility   = toggle.IsEnabled ? Visibility.Visible : Visibility.Hidden;
 
-			toggle              = Libs.FindChild<ToggleButton>(btmBar, "OverflowBtn");
+			toggle              = Libs.FindChild<ToggleButton>(btmBar, "OverflowButton");
 			toggle.Visibility   = toggle.IsEnabled ? Visibility.Visible : Visibility.Hidden;
 		}
 
