@@ -46,8 +46,8 @@ namespace ControlLibrary
         {
             var up = new RepeatButton { Content = "▲", FontSize = 6 };
             var down = new RepeatButton { Content = "▼", FontSize = 6 };
-            up.Click += (s, e) => { if (MyValue < MyMaxValue) { MyValue = Math.Min(MyValue + 1, MyMaxValue); } };
-            down.Click += (s, e) => { if (MyMinValue < MyValue) { MyValue = Math.Max(MyValue - 1, MyMinValue); } };
+            up.Click += (s, e) => { if (MyValue < MyMaxValue) { MyValue += 1; } };
+            down.Click += (s, e) => { if (MyMinValue < MyValue) { MyValue -= 1; } };
             _text.TextChanged += (s, e) => { if (decimal.TryParse(_text.Text, out decimal typed)) { MyValue = typed; } };
 
             var buttons = new UniformGrid { Columns = 1 };
@@ -125,7 +125,7 @@ namespace ControlLibrary
         /// <summary>Appends a file in the saved order.</summary>
         public void Add(string file)
         {
-            if (List.Count < _max && List.FindIndex(n => string.Equals(n.file, file, StringComparison.OrdinalIgnoreCase)) < 0)
+            if (List.Count < _max && IndexOf(file) < 0)
             {
                 List.Add(new Entry { file = file });
             }
@@ -134,11 +134,15 @@ namespace ControlLibrary
         /// <summary>Puts the file first, once, within the maximum.</summary>
         public void Update(string file)
         {
-            List.RemoveAll(n => string.Equals(n.file, file, StringComparison.OrdinalIgnoreCase));
+            int index = IndexOf(file);
+            if (0 <= index) { List.RemoveAt(index); }
             List.Insert(0, new Entry { file = file });
             if (_max < List.Count) { List.RemoveRange(_max, List.Count - _max); }
             if (_menu != null) { Update(_menu); }
         }
+
+        private int IndexOf(string file)
+            => List.FindIndex(n => string.Equals(n.file, file, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>Fills the menu and keeps it up to date.</summary>
         public void SetMenu(ItemCollection items)
