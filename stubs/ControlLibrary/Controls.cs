@@ -96,7 +96,6 @@ namespace ControlLibrary
 
         private readonly bool _fullPath;
         private readonly Dictionary<string, string> _icons = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private ItemCollection _menu;
         private int _max = 10;
 
         public event RoutedEventHandler ClickEvent;
@@ -138,16 +137,14 @@ namespace ControlLibrary
             if (0 <= index) { List.RemoveAt(index); }
             List.Insert(0, new Entry { file = file });
             if (_max < List.Count) { List.RemoveRange(_max, List.Count - _max); }
-            if (_menu != null) { Update(_menu); }
         }
 
         private int IndexOf(string file)
             => List.FindIndex(n => string.Equals(n.file, file, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>Fills the menu and keeps it up to date.</summary>
+        /// <summary>Fills the menu; MainWindow fills it again each time it opens.</summary>
         public void SetMenu(ItemCollection items)
         {
-            _menu = items;
             Update(items);
         }
 
