@@ -698,6 +698,7 @@ namespace BoringMaze
 			int cell   = Cell.CellSize;
 			int paddx  = Cell.PaddingX;
 			int paddy  = Cell.PaddingY;
+			double dpi = Cell.dpiScale;
 			int wmax = Convert.ToInt32(tsnrcWidth.MyValue);
 			int hmax = Convert.ToInt32(tsnrcHeight.MyValue);
 
@@ -709,13 +710,15 @@ namespace BoringMaze
 				: e.MarginBounds.Width  / wmax;
 			Cell.PaddingX = e.MarginBounds.Left;
 			Cell.PaddingY = e.MarginBounds.Top;
+			Cell.dpiScale = 1.0;
 			_maze.Draw(e.Graphics);
 
 			// The print values are put back so that the next screen paint uses the screen cell
-			// size and padding.
+			// size, padding and scale.
 			Cell.CellSize = cell;
 			Cell.PaddingX = paddx;
 			Cell.PaddingY = paddy;
+			Cell.dpiScale = dpi;
 		}
 
 		private void StepStart()

@@ -399,7 +399,7 @@ namespace MazeLibrary
         /// <returns>取得結果（セル：失敗=null）</returns>
         public Cell GetCell(int x, int y)
         {
-            double cellsize = Cell.CellSize * Cell.dpiScale;
+            double cellsize = (int)(Cell.CellSize * Cell.dpiScale);
             int tx = (int)((x - Cell.PaddingX) / cellsize);
             int ty = (int)((y - Cell.PaddingY) / cellsize);
             if ((x - Cell.PaddingX) < 0 || Dimension.Width <= tx  || (y - Cell.PaddingY) < 0 || Dimension.Height <= ty)

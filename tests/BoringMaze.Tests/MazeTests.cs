@@ -169,15 +169,16 @@ namespace BoringMaze.Tests
         [Fact]
         public void GetCellMapsPanelPixelsToCells()
         {
-            PanelGeometry(6, 1.5, 10, 20);
+            // At 125 % a 6-pixel cell is drawn (int)(6 * 1.25) = 7 pixels wide.
+            PanelGeometry(6, 1.25, 10, 20);
 
             Assert.Same(_maze.Cells[0][0], _maze.GetCell(10, 20));
-            Assert.Same(_maze.Cells[3][2], _maze.GetCell(10 + 3 * 9 + 4, 20 + 2 * 9 + 8));
-            Assert.Same(_maze.Cells[W - 1][H - 1], _maze.GetCell(10 + W * 9 - 1, 20 + H * 9 - 1));
+            Assert.Same(_maze.Cells[W - 1][2], _maze.GetCell(10 + (W - 1) * 7 + 3, 20 + 2 * 7 + 3));
+            Assert.Same(_maze.Cells[W - 1][H - 1], _maze.GetCell(10 + W * 7 - 1, 20 + H * 7 - 1));
             Assert.Null(_maze.GetCell(9, 25));
             Assert.Null(_maze.GetCell(15, 19));
-            Assert.Null(_maze.GetCell(10 + W * 9, 25));
-            Assert.Null(_maze.GetCell(15, 20 + H * 9));
+            Assert.Null(_maze.GetCell(10 + W * 7, 25));
+            Assert.Null(_maze.GetCell(15, 20 + H * 7));
         }
 
         [Fact]
