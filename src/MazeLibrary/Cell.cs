@@ -141,17 +141,17 @@ namespace MazeLibrary
             int size = (int)(CellSize * dpiScale);
             // Draw
             using (var brushWall = new System.Drawing.Pen(WallColor))
-            using (var brushCell = new System.Drawing.Pen(CellColor))
+            using (var brushCell = new System.Drawing.SolidBrush(CellColor))
             {
                 // 経路探索で、経路を描画するかどうかを判定
                 if(State == CellState.Free && RouteDisp)
-                    using (var brushSolve = new System.Drawing.Pen(SolveColor))
+                    using (var brushSolve = new System.Drawing.SolidBrush(SolveColor))
                     {
-                        g.FillRectangle(brushSolve.Brush, X* size + PaddingX + 1, Y* size + PaddingY + 1, size, size);
+                        g.FillRectangle(brushSolve, X* size + PaddingX + 1, Y* size + PaddingY + 1, size, size);
                     }
 
                 if (State != CellState.Free || RouteDisp == false)                // セルの描画
-                    g.FillRectangle(brushCell.Brush, X* size + PaddingX + 1, Y* size + PaddingY + 1, size , size );
+                    g.FillRectangle(brushCell, X* size + PaddingX + 1, Y* size + PaddingY + 1, size , size );
 
                 // 壁の描画
                 if (Walls[0])
@@ -167,10 +167,10 @@ namespace MazeLibrary
         public void CellDraw(Graphics g)
         {
             int size = (int)(CellSize * dpiScale);
-            using (var brushCell = new System.Drawing.Pen(StepColor))
+            using (var brushCell = new System.Drawing.SolidBrush(StepColor))
             {
                 // セルの描画
-                g.FillRectangle(brushCell.Brush, X * size + PaddingX + 1, Y * size + PaddingY + 1, size - 1, size - 1);
+                g.FillRectangle(brushCell, X * size + PaddingX + 1, Y * size + PaddingY + 1, size - 1, size - 1);
             }
         }
         #endregion

@@ -15,7 +15,7 @@ namespace MazeLibrary
         public CursorChanger(Control control, Cursor newCursor)
         {
             this.control = control;
-            oldCursor = this.control.Cursor;  // 旧カーソルのバックアップ
+            oldCursor = FindTopParent(control).Cursor;  // 旧カーソルのバックアップ
             FindTopParent(control).Cursor = newCursor;
         }
 

@@ -180,7 +180,7 @@ namespace MazeLibrary
                 }
             }
             // ソルブの終了イベント（ファイル自動保存などに利用することを想定している）
-            MazeSolveComplete.Invoke(this, EventArgs.Empty);
+            MazeSolveComplete?.Invoke(this, EventArgs.Empty);
             Complete = true;
         }
         // デッドエンドチェック
@@ -499,6 +499,7 @@ namespace MazeLibrary
             Complete = Convert.ToBoolean(reader.ReadByte());
 
             Dimension = new Size(width, height);
+            CurrentCell = Cells[0][0];
         }
 
         public void Save(BinaryWriter writer)

@@ -45,8 +45,9 @@ namespace MazeLibrary
                 {
                     return;
                 }
-                e.Graphics.FillRectangle(new System.Drawing.Pen(_parent.BackColor).Brush, ClientRectangle);
-                _parent.Paint.Invoke(this,e);
+                using (var brush = new System.Drawing.SolidBrush(_parent.BackColor))
+                    e.Graphics.FillRectangle(brush, ClientRectangle);
+                _parent.Paint?.Invoke(this,e);
             }
             // 方向キーを入力対象に追加
             // Updown Left Right control -> focus change to control focus down Unexpected if draw over on control focus

@@ -116,6 +116,12 @@ namespace BoringMaze.Tests
                 Assert.False(from.Walls[wall]);
             }
             Assert.All(route, cell => Assert.Equal(Cell.CellState.Free, cell.State));
+
+            // A maze with no handler on MazeSolveComplete solves too.
+            IMaze unwatched = new Excavation();
+            unwatched.Generate();
+            unwatched.Solve();
+            Assert.True(unwatched.Complete);
         }
 
         [Fact]
