@@ -238,7 +238,7 @@ namespace BoringMaze
             if (0 < files.Length)
             {
                 string file = files[0];
-                if (Path.GetExtension(file).ToLower().StartsWith(".maze"))
+                if (".maze" == Path.GetExtension(file).ToLower())
                 {
                     FileLoad(file);
                     return;
@@ -443,8 +443,9 @@ namespace BoringMaze
         /// <param name="e"></param>
         private void MazeComplete(object sender, EventArgs e)
 		{
-			// This is called when the solve finishes on the worker thread started by mazeSolve.
-			_maze.GetChase(ChaseList);
+			// This is called when the solve finishes on the worker thread started by mazeSolve. The
+			// route is filled on the UI thread, where the timer and the paint handler read it.
+			Dispatcher.Invoke(() => _maze.GetChase(ChaseList));
 		}
 
 		private void Generate_Click(object sender, RoutedEventArgs e)
@@ -699,15 +700,12 @@ namespace BoringMaze
 			int paddx  = Cell.PaddingX;
 			int paddy  = Cell.PaddingY;
 			double dpi = Cell.dpiScale;
-			int wmax = Convert.ToInt32(tsnrcWidth.MyValue);
-			int hmax = Convert.ToInt32(tsnrcHeight.MyValue);
+			int wmax = Excavation.Dimension.Width;
+			int hmax = Excavation.Dimension.Height;
 
-			// The cell size for printing is fitted to the margin bounds. The taller maze fits by
-			// height and the wider maze (or a square one) fits by width, using integer division,
-			// so 800 / 40 gives 20.
-			Cell.CellSize = wmax < hmax
-				? e.MarginBounds.Height / hmax
-				: e.MarginBounds.Width  / wmax;
+			// The cell size for printing is the largest at which the maze fits the margin bounds
+			// both by width and by height, using integer division, so 800 / 40 gives 20.
+			Cell.CellSize = Math.Min(e.MarginBounds.Width / wmax, e.MarginBounds.Height / hmax);
 			Cell.PaddingX = e.MarginBounds.Left;
 			Cell.PaddingY = e.MarginBounds.Top;
 			Cell.dpiScale = 1.0;
@@ -1024,7 +1022,7 @@ namespace BoringMaze
 				}
 				// FileMode.Open throws if the file has gone. The catch below then shows the error
 				// and generates a fresh maze, so the window never keeps a half-loaded maze.
-				br = new BinaryReader(new FileStream(file, FileMode.Open));
+				br = new BinaryReader(new FileStream(file, FileMode.Open, FileAccess.Read));
 				//----------------------
 				if (_timer1.IsEnabled) { _timer1.Stop(); }
 				_step       = 0;
