@@ -7,7 +7,7 @@ namespace MazeLibrary
     // System.Windows.Forms.Panel を拡張した描画対象バッファコントロール
     #region 外部ライブラリ(v2.0.1.2)
     [ToolboxBitmapAttribute(typeof(System.Windows.Forms.Panel), "Panel")]
-    public sealed class ScrollPanle : Panel
+    public sealed class ScrollPanel : Panel
     {
         #region delegate event
         public event PaintEventHandler Paint;
@@ -18,11 +18,11 @@ namespace MazeLibrary
         private sealed class DrawControl : Control
         {
             #region プライベート メンバー
-            ScrollPanle _parent;
+            ScrollPanel _parent;
 
             #endregion
             #region コンストラクタ
-            public DrawControl(ScrollPanle parent)
+            public DrawControl(ScrollPanel parent)
             {
                 _parent = parent;
 
@@ -100,7 +100,7 @@ namespace MazeLibrary
         }
         #endregion
         #region コンストラクタ
-        public ScrollPanle()
+        public ScrollPanel()
         {
             // 描画用パネルの初期化
             _drawctrl = new DrawControl(this) { Size =new System.Drawing.Size(this.Width, this.Height) };
