@@ -154,13 +154,13 @@ namespace MazeLibrary
                     g.FillRectangle(brushCell, X* size + PaddingX + 1, Y* size + PaddingY + 1, size , size );
 
                 // 壁の描画
-                if (Walls[0])
+                if (Walls[(int)EnumMaze.WALL.LEFT])
                     g.DrawLine(brushWall, X * size + PaddingX, Y * size + PaddingY, (X + 1) * size + PaddingX, Y * size + PaddingY);
-                if (Walls[1])
+                if (Walls[(int)EnumMaze.WALL.UP])
                     g.DrawLine(brushWall, X * size + PaddingX, Y * size + PaddingY, X * size + PaddingX, (Y + 1) * size + PaddingY);
-                if (Walls[2])
+                if (Walls[(int)EnumMaze.WALL.RIGHT])
                     g.DrawLine(brushWall, X * size + PaddingX, (Y + 1) * size + PaddingY, (X + 1) * size + PaddingX, (Y + 1) * size + PaddingY);
-                if (Walls[3])
+                if (Walls[(int)EnumMaze.WALL.DOWN])
                     g.DrawLine(brushWall, (X + 1) * size + PaddingX, Y * size + PaddingY, (X + 1) * size + PaddingX, (Y + 1) * size + PaddingY);
             }
         }

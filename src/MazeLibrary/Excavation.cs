@@ -154,9 +154,9 @@ namespace MazeLibrary
 
             }
             // スタート位置に壁の破壊
-            Cells[0][0].Walls[1] = false;
+            Cells[0][0].Walls[(int)EnumMaze.WALL.UP] = false;
             // ゴール位置での壁の破壊
-            Cells[Dimension.Width - 1][Dimension.Height - 1].Walls[3] = false;
+            Cells[Dimension.Width - 1][Dimension.Height - 1].Walls[(int)EnumMaze.WALL.DOWN] = false;
         }
 
         /// <summary>
@@ -167,16 +167,16 @@ namespace MazeLibrary
         {
             // デッドエンド埋めによる探索（掘削済みのを前提に空いている穴に対して逆に壁割り当てていく）
 
-            bool finished = true;
+            bool changed = true;
 
-            while (finished)
+            while (changed)
             {
-                finished = false;
+                changed = false;
 
                 foreach (var cell in GetDeadEnd())
                 {
                     cell.State = Cell.CellState.Wall;
-                    finished = true;
+                    changed = true;
                 }
             }
             // ソルブの終了イベント（ファイル自動保存などに利用することを想定している）
@@ -198,41 +198,41 @@ namespace MazeLibrary
             // 掘り、掘れた部分の穴は空とする
             // 掘れていないところは壁とする
             // 穴が空き、壁で囲まれるとチェック後に掘削（空き）をせずに、壁を割り当て
-            int exit_count = 0;
+            int wall_count = 0;
     
             if (Cells[x][y].Walls[(int)EnumMaze.WALL.LEFT])
             {
-                exit_count += 1;                            // 壁があったら壁カウンタを incriment
+                wall_count += 1;                            // 壁があったら壁カウンタを incriment
             }
             else if (0 < y && Cells[x][y - 1].State > Cell.CellState.Free)
             {
-                exit_count += 1;                            // 隣がWall状態なら incriment
+                wall_count += 1;                            // 隣がWall状態なら incriment
             }
             if (Cells[x][y].Walls[(int)EnumMaze.WALL.UP])
             {
-                exit_count += 1;                            // 壁があったら壁カウンタを incriment
+                wall_count += 1;                            // 壁があったら壁カウンタを incriment
             }
             else if (0 < x && Cells[x - 1][y].State > Cell.CellState.Free)
             {
-                exit_count += 1;
+                wall_count += 1;
             }
             if (Cells[x][y].Walls[(int)EnumMaze.WALL.RIGHT])
             {
-                exit_count += 1;                            // 壁があったら壁カウンタを incriment
+                wall_count += 1;                            // 壁があったら壁カウンタを incriment
             }
             else if (y < Dimension.Height - 1 && Cells[x][y + 1].State > Cell.CellState.Free)
             {
-                exit_count += 1;
+                wall_count += 1;
             }
             if (Cells[x][y].Walls[(int)EnumMaze.WALL.DOWN])
             {
-                exit_count += 1;                            // 壁があったら壁カウンタを incriment
+                wall_count += 1;                            // 壁があったら壁カウンタを incriment
             }
             else if (x < Dimension.Width - 1 && Cells[x + 1][y].State > Cell.CellState.Free)
             {
-                exit_count += 1;
+                wall_count += 1;
             }
-            return (exit_count < 3);
+            return (wall_count < 3);
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace MazeLibrary
             Cell end = Cells[Dimension.Width - 1][Dimension.Height - 1];
             int[] dir = new int[4];
             int count;
-            int back_dir = 1;
+            int back_dir = (int)EnumMaze.WALL.UP;
             list.Add(cell);
             while (cell != end)
             {
@@ -473,8 +473,8 @@ namespace MazeLibrary
 
         public void Load(BinaryReader reader)
         {
-            int width = Convert.ToInt16(reader.ReadInt16());
-            int height = Convert.ToInt16(reader.ReadInt16());
+            int width = reader.ReadInt16();
+            int height = reader.ReadInt16();
             Cells = new Cell[width][];
             for (int row = 0; row < width; row++)
             {
@@ -482,7 +482,7 @@ namespace MazeLibrary
                 for (int col = 0; col < height; col++)
                 {
                     Cells[row][col] = new Cell { X = row, Y = col };
-                    Cells[row][col].State = (Cell.CellState)Convert.ToInt16(reader.ReadByte());
+                    Cells[row][col].State = (Cell.CellState)reader.ReadByte();
                     Cells[row][col].Walls[(int)EnumMaze.WALL.LEFT] = Convert.ToBoolean(reader.ReadByte());
                     Cells[row][col].Walls[(int)EnumMaze.WALL.UP] = Convert.ToBoolean(reader.ReadByte());
                     Cells[row][col].Walls[(int)EnumMaze.WALL.RIGHT] =Convert.ToBoolean(reader.ReadByte());
@@ -490,7 +490,7 @@ namespace MazeLibrary
                 }
             }
             // 状態Load
-            Cell.CellSize = Convert.ToInt16(reader.ReadInt16());
+            Cell.CellSize = reader.ReadInt16();
             Cell.CellColor = BoringMaze.Properties.Settings.Default.CheckValue(reader.ReadString(), BoringMaze.Properties.Settings.Default.CellColor);
             Cell.WallColor = BoringMaze.Properties.Settings.Default.CheckValue(reader.ReadString(), BoringMaze.Properties.Settings.Default.WallColor);
             Cell.SolveColor =BoringMaze.Properties.Settings.Default.CheckValue(reader.ReadString(), BoringMaze.Properties.Settings.Default.SolveColor);
