@@ -40,10 +40,7 @@ namespace BoringMaze
             BoringMaze.Properties.Resources.Culture = ControlLibrary.Lang.SetCultureInfo(LangID);
             ControlLibrary.ColorTheme.DllHook(false, true);
             BoringMaze.Properties.Settings.Default.LoadSetting();
-            int tmpWidth, tmpHeight;
-            tmpWidth = BoringMaze.Properties.Settings.Default.Width;
-            tmpHeight = BoringMaze.Properties.Settings.Default.Height;
-            MazeLibrary.Excavation.Dimension = new System.Drawing.Size(tmpWidth, tmpHeight);
+            MazeLibrary.Excavation.Dimension = new System.Drawing.Size(BoringMaze.Properties.Settings.Default.Width, BoringMaze.Properties.Settings.Default.Height);
             MazeLibrary.Cell.CellSize = BoringMaze.Properties.Settings.Default.CellSize;
             MazeLibrary.Cell.CellColor = BoringMaze.Properties.Settings.Default.CellColor;
             MazeLibrary.Cell.WallColor = BoringMaze.Properties.Settings.Default.WallColor;
@@ -71,7 +68,6 @@ namespace BoringMaze
             VerInfo.IconImage = new BitmapImage(new Uri("pack://application:,,,/Resources/Maze.ico"));
 
             // resources ファイルは、コントロールライブラリなので取得できないためにつねにnullを送る
-            System.Reflection.Assembly Assm = System.Reflection.Assembly.GetExecutingAssembly();
             ControlLibrary.AboutDialog Dlg = new ControlLibrary.AboutDialog(VerInfo);
             Dlg.Show3(hwnd, null);
         }

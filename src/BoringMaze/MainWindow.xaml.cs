@@ -143,9 +143,9 @@ namespace BoringMaze
 				Cell.CellSize = 6;
 			}
 
-			tsnrcCellSize.MyValue = (decimal)Cell.CellSize;
-			tsnrcWidth.MyValue    = (decimal)Excavation.Dimension.Width;
-			tsnrcHeight.MyValue   = (decimal)Excavation.Dimension.Height;
+			tsnrcCellSize.MyValue = Cell.CellSize;
+			tsnrcWidth.MyValue    = Excavation.Dimension.Width;
+			tsnrcHeight.MyValue   = Excavation.Dimension.Height;
 
             // Every named WPF colour is offered in the combo boxes.
             foreach(PropertyInfo pi in typeof(Colors).GetProperties())
@@ -305,7 +305,7 @@ namespace BoringMaze
 
 			if (pos.Width < frm.Width || pos.Height < frm.Height)
 			{
-				MessageBoxResult result = MsgBox.Show(this, Properties.Resources.E_SIZEOVER, Properties.Resources.T_MAZESIZE, MessageBoxButton.OK, MessageBoxImage.Warning);
+				MsgBox.Show(this, Properties.Resources.E_SIZEOVER, Properties.Resources.T_MAZESIZE, MessageBoxButton.OK, MessageBoxImage.Warning);
 				return false;
 			}
 			return true;
@@ -314,18 +314,18 @@ namespace BoringMaze
 		private System.Windows.Size GetFormSize(Size size, int cell)
 		{
 			//DPIにより1pix程度ずれるので、
-			double dY = (size.Width  * (cell * Cell.dpiScale)) - (size.Width  * (int)(cell * Cell.dpiScale));
-			double dX = (size.Height * (cell * Cell.dpiScale)) - (size.Height * (int)(cell * Cell.dpiScale));
+			double dX = (size.Width  * (cell * Cell.dpiScale)) - (size.Width  * (int)(cell * Cell.dpiScale));
+			double dY = (size.Height * (cell * Cell.dpiScale)) - (size.Height * (int)(cell * Cell.dpiScale));
 			//--------------------------------
-			Libs.BorderSize(out int width, out int titile, 2);
+			Libs.BorderSize(out int width, out int title, 2);
 			//--------------------------------
 			double h = width  + size.Width  * cell + Cell.PaddingX * 2;
 			// The height adds both toolbars, so they must already be laid out (ActualHeight) for
 			// the result to be right.
-			double v = titile + size.Height * cell + Cell.PaddingY * 2 + topBar.ActualHeight + btmBar.ActualHeight;
+			double v = title + size.Height * cell + Cell.PaddingY * 2 + topBar.ActualHeight + btmBar.ActualHeight;
 			//--------------------------------
-			double iw = (h * Cell.dpiScale) - dY;
-			double ih = (v * Cell.dpiScale) - dX;
+			double iw = (h * Cell.dpiScale) - dX;
+			double ih = (v * Cell.dpiScale) - dY;
 			//--------------------------------
 			return new System.Windows.Size(iw, ih);
 		}
@@ -1034,7 +1034,7 @@ namespace BoringMaze
                 SetTitle();
 
 				//---------------------- Version ----
-				Convert.ToInt16(br.ReadInt16());
+				br.ReadInt16();
 
 				//---------------------- Maze ----
 				_maze.Load(br);
@@ -1043,7 +1043,7 @@ namespace BoringMaze
 				LoadState(br.ReadString(), dispLoad);
 
 				//---------------------- Trace ----
-				int tCount = Convert.ToInt16(br.ReadInt16());
+				int tCount = br.ReadInt16();
 				// A count of zero or below (from a negative Int16) reads no cells.
 				if (0 < tCount)
 				{
@@ -1052,8 +1052,8 @@ namespace BoringMaze
 					{
 						// The coordinates are read back one byte each, in X then Y order, matching
 						// FileSave. They index Cells[X][Y] on the maze loaded just above.
-						X = Convert.ToInt16(br.ReadByte());
-						Y = Convert.ToInt16(br.ReadByte());
+						X = br.ReadByte();
+						Y = br.ReadByte();
 						TraceList.Add(_maze.Cells[X][Y]);
 					}
 				}
